@@ -1,0 +1,93 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows;
+
+
+namespace MedNLPAddIn
+{
+    internal class MecabFuncForXP
+    {
+
+        //dllのアドレス、関数名を指定
+        [DllImport("libmecab.dll")]
+        private static extern int mecab_new2(string arg);
+        [DllImport("libmecab.dll")]
+        private static extern string mecab_sparse_tostr(int m, String str);
+        [DllImport("libmecab.dll")]
+        private static extern void mecab_destroy(int m);
+
+        /// <summary>
+        /// Unlike the other variants, a failure is shown in a message box before an empty string is
+        /// returned.
+        /// </summary>
+        public static string Analyze(string str)
+        {
+            try
+            {
+                int t = mecab_new2("");
+                string analyzedLines = mecab_sparse_tostr(t, str);
+                mecab_destroy(t);
+                analyzedLines = analyzedLines.Replace("\n", System.Environment.NewLine);
+                if (analyzedLines != null)
+                {
+                    analyzedLines = analyzedLines.Replace("\n", System.Environment.NewLine);
+                    return analyzedLines;
+                }
+                else
+                {
+                    return null;
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// 形態素解析した結果の文字列を、WordDataクラスに変換して返す。
+        /// </summary>
+        public static WordData wordData_Make(string source)
+        {
+            try
+            {
+                // Empty lines and the EOS line that closes MeCab output carry no word.
+                if (source == "" || source == "EOS")
+                {
+                    return null;
+                }
+
+                // Expects the surface form, a tab, then comma-separated features. Fewer than seven
+                // features or no tab throws and yields null.
+                string[] tmp_split1 = source.Split('\t');
+                string[] tmp_split2 = tmp_split1[1].Split(',');
+
+
+                WordData wd = new WordData();
+
+                wd.InputWord = tmp_split1[0];
+
+                wd.Category = tmp_split2[0];
+                wd.Subtyping = tmp_split2[1];
+                wd.Original = tmp_split2[6];
+                wd.WordForm = tmp_split2[5];
+                wd.VerbName = tmp_split2[4];
+
+                // Some lines carry only seven features; Reading then stays null.
+                if (tmp_split2.Length >= 8)
+                {
+                    wd.Reading = tmp_split2[7];
+                }
+                return wd;
+            }
+            catch
+            {
+                return null;
+            }
+        }
+
+
+
+    }
+}
