@@ -1,0 +1,71 @@
+// Stand-in for CRF++'s libcrfpp, which no registry serves. It holds no trained CRF: a model here
+// is a plain-text rule list, one rule a line, "column TAB value TAB tag"; lines starting with #
+// are comments. A token takes the tag of the first rule whose column holds that value, else O.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+namespace CRFPP
+{
+    public class Tagger
+    {
+        private readonly List<int> columns = new List<int>();
+        private readonly List<string> values = new List<string>();
+        private readonly List<string> tags = new List<string>();
+
+        /// <summary>
+        /// Loads the rules of a model file (UTF-8). A line that is not a rule throws
+        /// InvalidDataException.
+        /// </summary>
+        public Tagger(string modelFile)
+        {
+            foreach (string line in File.ReadAllLines(modelFile, new UTF8Encoding(false)))
+            {
+                if (line.Trim() == "" || line.StartsWith("#"))
+                {
+                    continue;
+                }
+                string[] rule = line.Split('\t');
+                int column;
+                if (rule.Length != 3 || !int.TryParse(rule[0], out column) || column < 0)
+                {
+                    throw new InvalidDataException("bad rule in " + modelFile + ": " + line);
+                }
+                columns.Add(column);
+                values.Add(rule[1]);
+                tags.Add(rule[2]);
+            }
+        }
+
+        /// <summary>
+        /// Returns one tag per token of a sentence, each token being its feature columns. An I-x
+        /// tag on a token whose previous token is not tagged x becomes B-x.
+        /// </summary>
+        public string[] Parse(IList<string[]> sentence)
+        {
+            string[] result = new string[sentence.Count];
+            string previous = "";
+            for (int i = 0; i < sentence.Count; i++)
+            {
+                string tag = "O";
+                for (int r = 0; r < columns.Count; r++)
+                {
+                    if (columns[r] < sentence[i].Length && sentence[i][columns[r]] == values[r])
+                    {
+                        tag = tags[r];
+                        break;
+                    }
+                }
+                string label = tag.Length > 2 && tag[1] == '-' ? tag.Substring(2) : "";
+                if (tag.StartsWith("I-") && label != previous)
+                {
+                    tag = "B-" + label;
+                }
+                previous = label;
+                result[i] = tag;
+            }
+            return result;
+        }
+    }
+}
