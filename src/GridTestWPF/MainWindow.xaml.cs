@@ -224,9 +224,9 @@ namespace GridTestWPF
                 }
                 else//"default"
                 {
-                    // SYN.txt goes into the class field dict, not into dictSet.dict, so it is
-                    // overwritten once codeDict_Set runs.
-                    dict.AddRange(IOFunc.read_resource("SYN.txt", true));
+                    // SYN.txt's expressions join dictSet.dict, which codeDict_Set makes the dict
+                    // that mecab_GetResult checks for its B/I feature.
+                    dictSet.dict.AddRange(IOFunc.read_resource("SYN.txt", true));
                     resStream = myAssembly.GetManifestResourceStream("GridTestWPF." + filename);
                 }
 
@@ -1351,11 +1351,10 @@ namespace GridTestWPF
             // because columns 0 and 1 are the line number and the input text. Renaming a checkbox
             // away from "outN" makes int.Parse throw.
             int num = int.Parse(thisCheck.Name.Replace("out", ""));
-            // The guard compares with num + 1 but the index used is num + 2, so the last checkbox
-            // can pass the guard while its column does not exist. Before the first run ItemsSource
+            // The guard tests that column num + 2 exists. Before the first run ItemsSource
             // is null and the handler does nothing; checkboxes set in XAML also fire before
             // dataGrid is created, hence the null test.
-            if ((dataGrid != null) && (dataGrid.ItemsSource != null) && (dataGrid.Columns.Count > (num + 1)))
+            if ((dataGrid != null) && (dataGrid.ItemsSource != null) && (dataGrid.Columns.Count > (num + 2)))
             {
                 if (thisCheck.IsChecked.Value)
                 {
@@ -1406,9 +1405,9 @@ namespace GridTestWPF
                         if (dataGrid.Columns[j].Visibility == System.Windows.Visibility.Visible)
                         {
 
-                            // ContainerFromIndex returns null for rows that virtualisation has not
-                            // created, for example rows scrolled out of view, and GetCellContent
-                            // then gives null.
+                            // Row virtualisation is off on dataGrid (MainWindow.xaml), so
+                            // ContainerFromIndex has a row for every item, even one scrolled out
+                            // of view.
                             DataGridRow row = (DataGridRow)this.dataGrid.ItemContainerGenerator.ContainerFromIndex(i);
                             string strText = ((System.Windows.Controls.TextBlock)dataGrid.Columns[j].GetCellContent(row)).Text;
                             // Line breaks inside a cell are turned into "，", the full-width comma,
