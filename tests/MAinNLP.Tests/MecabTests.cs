@@ -1,4 +1,3 @@
-using System;
 using MedNLPAddIn;
 using Xunit;
 
@@ -9,9 +8,10 @@ namespace MAinNLP.Tests
         [Fact]
         public void Analyze_GivesOneLinePerWordThenEOS_AndWordDataMakeReadsEachLine()
         {
-            string[] lines = MecabFunc.Analyze("頭が痛い").Split(new[] { Environment.NewLine }, StringSplitOptions.None);
+            // Split as mecab_GetResult splits it.
+            string[] lines = MecabFunc.Analyze("頭が痛い").Split('\n');
 
-            Assert.Equal("EOS", lines[3]);
+            Assert.StartsWith("EOS", lines[3]);
             WordData head = MecabFunc.wordData_Make(lines[0]);
             WordData ga = MecabFunc.wordData_Make(lines[1]);
             WordData itai = MecabFunc.wordData_Make(lines[2]);
