@@ -48,6 +48,7 @@ namespace CRFPP
                         else if (rows.Count > 0)
                         {
                             Write(tagger, rows, output);
+                            rows.Clear();
                         }
                     }
                     if (rows.Count > 0)
@@ -73,7 +74,6 @@ namespace CRFPP
                 output.WriteLine(rows[i] + "\t" + tags[i]);
             }
             output.WriteLine();
-            rows.Clear();
         }
     }
 }

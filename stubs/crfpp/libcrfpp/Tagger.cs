@@ -10,9 +10,8 @@ namespace CRFPP
 {
     public class Tagger
     {
-        private readonly List<int> columns = new List<int>();
-        private readonly List<string> values = new List<string>();
-        private readonly List<string> tags = new List<string>();
+        // Each rule is its column, value and tag, in the model's order.
+        private readonly List<KeyValuePair<int, string[]>> rules = new List<KeyValuePair<int, string[]>>();
 
         /// <summary>
         /// Loads the rules of a model file (UTF-8). A line that is not a rule throws
@@ -32,9 +31,7 @@ namespace CRFPP
                 {
                     throw new InvalidDataException("bad rule in " + modelFile + ": " + line);
                 }
-                columns.Add(column);
-                values.Add(rule[1]);
-                tags.Add(rule[2]);
+                rules.Add(new KeyValuePair<int, string[]>(column, rule));
             }
         }
 
@@ -49,11 +46,11 @@ namespace CRFPP
             for (int i = 0; i < sentence.Count; i++)
             {
                 string tag = "O";
-                for (int r = 0; r < columns.Count; r++)
+                foreach (KeyValuePair<int, string[]> rule in rules)
                 {
-                    if (columns[r] < sentence[i].Length && sentence[i][columns[r]] == values[r])
+                    if (rule.Key < sentence[i].Length && sentence[i][rule.Key] == rule.Value[1])
                     {
-                        tag = tags[r];
+                        tag = rule.Value[2];
                         break;
                     }
                 }
