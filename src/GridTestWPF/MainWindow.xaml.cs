@@ -1382,14 +1382,20 @@ namespace GridTestWPF
             {
                 string strWriteText = "";
                 //ヘッダ
-                for(int c=0;c<dataGrid.Columns.Count;c++)
                 {
                     string strLine = "";
-                    if (strLine != "")
+                    for(int c=0;c<dataGrid.Columns.Count;c++)
                     {
-                        strLine = strLine + "\t";
+                        if (dataGrid.Columns[c].Visibility == System.Windows.Visibility.Visible)
+                        {
+                            if (strLine != "")
+                            {
+                                strLine = strLine + "\t";
+                            }
+                            strLine = strLine + dataGrid.Columns[c].Header;
+                        }
                     }
-                    strLine = strLine + dataGrid.Columns[c].Header;
+                    strWriteText = strLine + "\n";
                 }
 
                 
