@@ -33,8 +33,9 @@ namespace MedNLPAddIn
 			return "katakana";
 		}
 		FLG = true;
-		foreach (Char c in s){
-			if (!IsKanji(c.ToString())) {
+		// A kanji outside the basic plane is a surrogate pair, so it is tested as one.
+		for (int i = 0; i < s.Length; i += Char.IsSurrogatePair(s, i) ? 2 : 1){
+			if (!IsKanji(s.Substring(i, Char.IsSurrogatePair(s, i) ? 2 : 1))) {
 				FLG = false;
 				break;
 			}

@@ -36,7 +36,6 @@ namespace MedNLPAddIn
                 analyzedLines = analyzedLines.Replace("\n", System.Environment.NewLine);
                 if (analyzedLines!=null)
                 {
-                    analyzedLines = analyzedLines.Replace("\n", System.Environment.NewLine);
                     return analyzedLines;
                 }
                 else{

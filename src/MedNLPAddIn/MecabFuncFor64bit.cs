@@ -12,12 +12,11 @@ namespace MedNLPAddIn
         [DllImport("libmecab.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern IntPtr mecab_new2(string arg);
         /// <summary>
-        /// The result is marshaled straight into a managed string, so no native pointer is used
-        /// after mecab_destroy.
+        /// The result is the tagger's own char buffer, so Analyze copies it into a managed string
+        /// before mecab_destroy frees it.
         /// </summary>
         [DllImport("libmecab.dll", CallingConvention = CallingConvention.Cdecl)]
-        [return: MarshalAs(UnmanagedType.AnsiBStr)]
-        private static extern string mecab_sparse_tostr(IntPtr m, String str);
+        private static extern IntPtr mecab_sparse_tostr(IntPtr m, String str);
         [DllImport("libmecab.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern void mecab_destroy(IntPtr m);
 
@@ -30,12 +29,11 @@ namespace MedNLPAddIn
             try
             {
                 IntPtr t = mecab_new2("");
-                string analyzedLines = mecab_sparse_tostr(t, str);
+                string analyzedLines = Marshal.PtrToStringAnsi(mecab_sparse_tostr(t, str));
                 mecab_destroy(t);
                 analyzedLines = analyzedLines.Replace("\n", System.Environment.NewLine);
                 if (analyzedLines != null)
                 {
-                    analyzedLines = analyzedLines.Replace("\n", System.Environment.NewLine);
                     return analyzedLines;
                 }
                 else

@@ -9,11 +9,11 @@ namespace MedNLPAddIn
     {
 
         //dllのアドレス、関数名を指定
-        [DllImport("libmecab.dll")]
+        [DllImport("libmecab.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern int mecab_new2(string arg);
-        [DllImport("libmecab.dll")]
-        private static extern string mecab_sparse_tostr(int m, String str);
-        [DllImport("libmecab.dll")]
+        [DllImport("libmecab.dll", CallingConvention = CallingConvention.Cdecl)]
+        private static extern IntPtr mecab_sparse_tostr(int m, String str);
+        [DllImport("libmecab.dll", CallingConvention = CallingConvention.Cdecl)]
         private static extern void mecab_destroy(int m);
 
         /// <summary>
@@ -25,12 +25,11 @@ namespace MedNLPAddIn
             try
             {
                 int t = mecab_new2("");
-                string analyzedLines = mecab_sparse_tostr(t, str);
+                string analyzedLines = Marshal.PtrToStringAnsi(mecab_sparse_tostr(t, str));
                 mecab_destroy(t);
                 analyzedLines = analyzedLines.Replace("\n", System.Environment.NewLine);
                 if (analyzedLines != null)
                 {
-                    analyzedLines = analyzedLines.Replace("\n", System.Environment.NewLine);
                     return analyzedLines;
                 }
                 else

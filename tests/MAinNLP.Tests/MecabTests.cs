@@ -20,6 +20,9 @@ namespace MAinNLP.Tests
             Assert.Equal("自立", itai.Subtyping);
             Assert.Equal("痛い", itai.Original);
             Assert.Equal("イタイ", itai.Reading);
+
+            // The 64-bit fallback reads the tagger's buffer the same way.
+            Assert.Equal(MecabFunc.Analyze("頭が痛い"), MecabFuncFor64bit.Analyze("頭が痛い"));
         }
 
         [Fact]
