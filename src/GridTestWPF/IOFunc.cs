@@ -90,9 +90,10 @@ namespace GridTestWPF
 				// UTF-8で、BOM無し
 				Encoding enc = Encoding.GetEncoding("UTF-8");
 				enc = new UTF8Encoding(false);
-				StreamWriter sw = new StreamWriter(file_name,mode,enc);
-				sw.WriteLine(data);
-				sw.Close();
+				using (StreamWriter sw = new StreamWriter(file_name,mode,enc)){
+					sw.WriteLine(data);
+					sw.Close();
+				}
 			}catch{
 	
 			}

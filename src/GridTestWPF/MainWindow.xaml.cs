@@ -126,7 +126,7 @@ namespace GridTestWPF
             }
 
 
-            if (!userDictExistFlag)
+            if (!userDictExistFlag || (dictSet_user == null))
             {
                 radio_dictU.IsEnabled = false;
             }
@@ -217,10 +217,10 @@ namespace GridTestWPF
                 if (type == "user")
                 {
                     filename = "userDict.txt";
-                    // If userDict.txt is missing, this throws, an error is logged and null is
+                    // If userDict.txt is missing or cannot be read, an error is logged and null is
                     // returned. The constructor then disables the user radio button, so
                     // dictSet_user stays unused.
-                    resStream = new System.IO.FileStream(System.IO.Directory.GetCurrentDirectory() + "/" + filename, System.IO.FileMode.Open);
+                    resStream = new System.IO.FileStream(System.IO.Directory.GetCurrentDirectory() + "/" + filename, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 }
                 else//"default"
                 {
@@ -256,18 +256,16 @@ namespace GridTestWPF
                                 dictSet.codeDict.Add(codeData[0]);
                                 if (codeData[1] != "")
                                 {
-                                    // Dictionary.Add throws on a repeated word that has a code,
-                                    // and the outer catch then returns null for the whole set, so
-                                    // duplicate rows with codes must not appear in the file.
-                                    dictSet.meddra.Add(codeData[0], codeData[1]);
+                                    // A repeated word keeps the code of its last row that has one.
+                                    dictSet.meddra[codeData[0]] = codeData[1];
                                 }
                                 if (codeData[2] != "")
                                 {
-                                    dictSet.icdCode.Add(codeData[0], codeData[2]);
+                                    dictSet.icdCode[codeData[0]] = codeData[2];
                                 }
                                 if (codeData[3] != "")
                                 {
-                                    dictSet.icpcCode.Add(codeData[0], codeData[3]);
+                                    dictSet.icpcCode[codeData[0]] = codeData[3];
                                 }
                             }
                         }
@@ -1020,7 +1018,7 @@ namespace GridTestWPF
 
             //入力テキスト処理
             lineCount = 1;
-            string[] inputStc = ((string)args[1]).Split(new char[] { '\n' });
+            string[] inputStc = ((string)args[1]).Replace("\r\n", "\n").Split(new char[] { '\n' });
             List<ExtractResult> results = new List<ExtractResult>();
             foreach (string stcFormat in inputStc)
             {
@@ -1064,6 +1062,7 @@ namespace GridTestWPF
                             // request is only noticed after the process for the current line has
                             // finished.
                             string strM = rFile.StandardOutput.ReadToEnd();
+                            rFile.Close();
                             strM = strM.Replace("\r\n", "\n");
                             string[] crfTest_res = strM.Split(new char[] { '\n' });
 
