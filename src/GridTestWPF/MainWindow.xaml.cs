@@ -900,7 +900,7 @@ namespace GridTestWPF
         /// <summary>
         /// 実行
         /// </summary>
-        private void RibbonButton_Click(object sender, RoutedEventArgs e)
+        private void button_processStart_Click(object sender, RoutedEventArgs e)
         {//処 理 フ ロ ー
             try
             {
@@ -923,7 +923,7 @@ namespace GridTestWPF
                 label_waitpanelBack.Opacity = 1;
                 label_waitpanelBack.Visibility = System.Windows.Visibility.Visible;
 
-                IOFunc.write_file(errorLogFile, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + "\tエラー：RibbonButton_Click()\r\n" + ex.Message, true);
+                IOFunc.write_file(errorLogFile, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + "\tエラー：button_processStart_Click()\r\n" + ex.Message, true);
             }
         }
 
