@@ -451,29 +451,29 @@ namespace GridTestWPF
         {//「センテンス」一文字区切り形式を返す
             try
             {
-                string ipadicTSV = Microsoft.VisualBasic.Strings.StrConv(stc, Microsoft.VisualBasic.VbStrConv.Wide, 0);// '半角文字を全角に変換
+                string zenkakuStc = Microsoft.VisualBasic.Strings.StrConv(stc, Microsoft.VisualBasic.VbStrConv.Wide, 0);// '半角文字を全角に変換
 
                 string results = "";
                 if (osInformation == "XP")
                 {
-                    results = MedNLPAddIn.MecabFuncForXP.Analyze(ipadicTSV);
+                    results = MedNLPAddIn.MecabFuncForXP.Analyze(zenkakuStc);
                 }
                 else
                 {
-                    results = MedNLPAddIn.MecabFunc.Analyze(ipadicTSV);
+                    results = MedNLPAddIn.MecabFunc.Analyze(zenkakuStc);
                 }
                 // The XP or default analyser is tried first, and empty output falls back to the
                 // 64-bit one and then to the XP one. A result of "" means none of them produced
                 // output.
                 if (results == "")
                 {
-                    results = MedNLPAddIn.MecabFuncFor64bit.Analyze(ipadicTSV);
+                    results = MedNLPAddIn.MecabFuncFor64bit.Analyze(zenkakuStc);
                 }
 
                 
                 if (results == "")
                 {
-                    results = MedNLPAddIn.MecabFuncForXP.Analyze(ipadicTSV);
+                    results = MedNLPAddIn.MecabFuncForXP.Analyze(zenkakuStc);
                 }
 
                 if(results != "")
@@ -485,8 +485,8 @@ namespace GridTestWPF
                     List<string> wordUnionsCheck = new List<string>();
                     for (int i = 0; i < mecabResult.Length; i++)
                     {
-                        string mTR = mecabResult[i];
-                        if (mTR.StartsWith("EOS"))
+                        string mecabLine = mecabResult[i];
+                        if (mecabLine.StartsWith("EOS"))
                         {
                             break;
                         }
@@ -495,9 +495,9 @@ namespace GridTestWPF
                         {
                             nextValue = mecabResult[i + 1];
                         }
-                        if ((mTR != "") && (!mTR.StartsWith("EOS")))
+                        if ((mecabLine != "") && (!mecabLine.StartsWith("EOS")))
                         {
-                            MedNLPAddIn.WordData wd = MedNLPAddIn.MecabFunc.wordData_Make(mTR);
+                            MedNLPAddIn.WordData wd = MedNLPAddIn.MecabFunc.wordData_Make(mecabLine);
                             
                             //次単語
                             MedNLPAddIn.WordData nextWord = MedNLPAddIn.MecabFunc.wordData_Make(nextValue);
@@ -510,7 +510,7 @@ namespace GridTestWPF
                                 nextValue = "";
                             }
                             //開始位置
-                            oldIdx = ipadicTSV.IndexOf(wd.InputWord, oldIdx);
+                            oldIdx = zenkakuStc.IndexOf(wd.InputWord, oldIdx);
                             wd.startIdx = oldIdx;
 
                             //"digit","number","hangul","kanji","hiragana","katakana","latin","symbol"
