@@ -1044,27 +1044,27 @@ namespace GridTestWPF
                         try
                         {
                             //CRFテスト
-                            Process rFile = new Process();
-                            rFile.StartInfo.WorkingDirectory = System.IO.Directory.GetCurrentDirectory();
-                            rFile.StartInfo.FileName = exeFile;
+                            Process crfProcess = new Process();
+                            crfProcess.StartInfo.WorkingDirectory = System.IO.Directory.GetCurrentDirectory();
+                            crfProcess.StartInfo.FileName = exeFile;
                             // The model path is made relative by removing "<cwd>/"; this only
                             // works because modelFile and modelFile_toubyouki were built as
                             // GetCurrentDirectory() + "/name". crf_test reads test.txt, which
                             // mecab_GetResult has just written for this line, so the two calls
                             // must stay in this order and cannot overlap.
-                            rFile.StartInfo.Arguments = "-m " + selectedModel.Replace(rFile.StartInfo.WorkingDirectory + "/", "") + " test.txt";
-                            rFile.StartInfo.CreateNoWindow = true;
-                            rFile.StartInfo.UseShellExecute = false;
-                            rFile.StartInfo.RedirectStandardOutput = true;
-                            rFile.StartInfo.StandardOutputEncoding = System.Text.Encoding.GetEncoding("UTF-8");
-                            rFile.Start();
+                            crfProcess.StartInfo.Arguments = "-m " + selectedModel.Replace(crfProcess.StartInfo.WorkingDirectory + "/", "") + " test.txt";
+                            crfProcess.StartInfo.CreateNoWindow = true;
+                            crfProcess.StartInfo.UseShellExecute = false;
+                            crfProcess.StartInfo.RedirectStandardOutput = true;
+                            crfProcess.StartInfo.StandardOutputEncoding = System.Text.Encoding.GetEncoding("UTF-8");
+                            crfProcess.Start();
                             // ReadToEnd blocks until crf_test closes its output, so a cancel
                             // request is only noticed after the process for the current line has
                             // finished.
-                            string strM = rFile.StandardOutput.ReadToEnd();
-                            rFile.Close();
-                            strM = strM.Replace("\r\n", "\n");
-                            string[] crfTest_res = strM.Split(new char[] { '\n' });
+                            string crfOutput = crfProcess.StandardOutput.ReadToEnd();
+                            crfProcess.Close();
+                            crfOutput = crfOutput.Replace("\r\n", "\n");
+                            string[] crfTest_res = crfOutput.Split(new char[] { '\n' });
 
                             //CRF結果を解析
                             string symp = "";
@@ -1082,20 +1082,20 @@ namespace GridTestWPF
                                     //////////
                                     if (cResult != "")
                                     {
-                                        string[] cR_ckr = cResult.Split(new char[] { '\t' });
-                                        if (cR_ckr.Length > 0)
+                                        string[] crfColumns = cResult.Split(new char[] { '\t' });
+                                        if (crfColumns.Length > 0)
                                         {
                                             // CRF++ adds the predicted tag as the last
                                             // tab-separated column. Tags follow the BIO form "B-x"
                                             // / "I-x" / "O", where x is a label such as "c", "cn",
                                             // "t" or "m".
-                                            if (cR_ckr[cR_ckr.Length - 1] != "O")
+                                            if (crfColumns[crfColumns.Length - 1] != "O")
                                             {
                                                 // A "B-" tag closes the entity collected so far and
                                                 // opens a new one. The label after '-' becomes the
-                                                // category; a tag with no '-' makes cMemo[1] throw,
+                                                // category; a tag with no '-' makes tagParts[1] throw,
                                                 // and the catch logs it and drops the token.
-                                                if (cR_ckr[cR_ckr.Length - 1].StartsWith("B"))
+                                                if (crfColumns[crfColumns.Length - 1].StartsWith("B"))
                                                 {
                                                     string[] resFormat;
                                                     try
@@ -1150,8 +1150,8 @@ namespace GridTestWPF
                                                             }
 
                                                         }
-                                                        string[] cMemo = cR_ckr[cR_ckr.Length - 1].Split(new char[] { '-' });
-                                                        category = cMemo[1];
+                                                        string[] tagParts = crfColumns[crfColumns.Length - 1].Split(new char[] { '-' });
+                                                        category = tagParts[1];
                                                         symp = "";
                                                     }
                                                     catch (Exception ex)
@@ -1159,7 +1159,7 @@ namespace GridTestWPF
                                                         IOFunc.write_file(errorLogFile, DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + "\tエラー：CRF後コードチェック\r\n" + ex.Message, true);
                                                     }
                                                 }
-                                                symp = symp + cR_ckr[0];
+                                                symp = symp + crfColumns[0];
                                             }
                                             else
                                             {
@@ -1266,26 +1266,26 @@ namespace GridTestWPF
                                 if (showResult.ContainsKey(labels[j]))
                                 {
                                     //----列幅設定
-                                    string[] rsVd = showResult[labels[j]].Split(new char[] { ',' });
+                                    string[] resultValues = showResult[labels[j]].Split(new char[] { ',' });
 
                                     // Width in pixels of the first comma-separated value, plus 20
                                     // pixels of padding. The font size is passed in from the UI
                                     // thread through args[2], because dataGrid cannot be read from
                                     // the worker thread.
-                                    int colmWidth = (int)new FormattedText(rsVd[0], System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Meiryo"), (double)args[2], System.Windows.Media.Brushes.White).Width + 20;
-                                    string formatTxt = rsVd[0];
-                                    for (int k = 1; k < rsVd.Length; k++)
+                                    int colmWidth = (int)new FormattedText(resultValues[0], System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Meiryo"), (double)args[2], System.Windows.Media.Brushes.White).Width + 20;
+                                    string formatTxt = resultValues[0];
+                                    for (int k = 1; k < resultValues.Length; k++)
                                     {
                                         // Leading spaces left by the ", " separator are trimmed,
                                         // so "a, b" is shown as "a\nb".
-                                        while (rsVd[k].StartsWith(" "))
+                                        while (resultValues[k].StartsWith(" "))
                                         {
-                                            rsVd[k] = rsVd[k].Substring(1);
+                                            resultValues[k] = resultValues[k].Substring(1);
                                         }
-                                        formatTxt = formatTxt + "\n" + rsVd[k];
-                                        if (colmWidth < ((int)new FormattedText(rsVd[k], System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Meiryo"), (double)args[2], System.Windows.Media.Brushes.White).Width + 20))
+                                        formatTxt = formatTxt + "\n" + resultValues[k];
+                                        if (colmWidth < ((int)new FormattedText(resultValues[k], System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Meiryo"), (double)args[2], System.Windows.Media.Brushes.White).Width + 20))
                                         {
-                                            colmWidth = (int)new FormattedText(rsVd[k], System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Meiryo"), (double)args[2], System.Windows.Media.Brushes.White).Width + 20;
+                                            colmWidth = (int)new FormattedText(resultValues[k], System.Globalization.CultureInfo.CurrentCulture, FlowDirection.LeftToRight, new Typeface("Meiryo"), (double)args[2], System.Windows.Media.Brushes.White).Width + 20;
                                         }
                                     }
 
