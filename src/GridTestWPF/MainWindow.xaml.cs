@@ -985,15 +985,15 @@ namespace GridTestWPF
             storyboard = new System.Windows.Media.Animation.Storyboard();
 
             //プログレスウインドウ 消去
-            System.Windows.Media.Animation.DoubleAnimation da5 = new System.Windows.Media.Animation.DoubleAnimation();
-            da5.To = 0;//終わる時の値
-            da5.From = 1;//始まる時の値
-            da5.Duration = new Duration(TimeSpan.FromMilliseconds(600));//時間(ms)
+            System.Windows.Media.Animation.DoubleAnimation fadeOut = new System.Windows.Media.Animation.DoubleAnimation();
+            fadeOut.To = 0;//終わる時の値
+            fadeOut.From = 1;//始まる時の値
+            fadeOut.Duration = new Duration(TimeSpan.FromMilliseconds(600));//時間(ms)
 
-            System.Windows.Media.Animation.Storyboard.SetTarget(da5, label_waitpanelBack);
-            System.Windows.Media.Animation.Storyboard.SetTargetProperty(da5, new PropertyPath(System.Windows.UIElement.OpacityProperty));
+            System.Windows.Media.Animation.Storyboard.SetTarget(fadeOut, label_waitpanelBack);
+            System.Windows.Media.Animation.Storyboard.SetTargetProperty(fadeOut, new PropertyPath(System.Windows.UIElement.OpacityProperty));
 
-            storyboard.Children.Add(da5);
+            storyboard.Children.Add(fadeOut);
             storyboard.Completed += new EventHandler(Animation_Completed);
 
             //アニメーション 開始
