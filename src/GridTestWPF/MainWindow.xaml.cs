@@ -301,11 +301,11 @@ namespace GridTestWPF
 
             string returnD = "";
             //編集距離
-            double dLast = (double)1;
+            double dLast = 1;
             foreach (string checkW in checkWord)
             {
-                double distance_res = (double)MedNLPAddIn.LevenshteinFunc.ComputeLevenshteinDistance(source, checkW);
-                double max_length_cs = (double)Math.Max(source.Length, checkW.Length);
+                double distance_res = MedNLPAddIn.LevenshteinFunc.ComputeLevenshteinDistance(source, checkW);
+                double max_length_cs = Math.Max(source.Length, checkW.Length);
                 //文字数の差を減らした値で類似度なので、本来は逆数（引き算）
                 double transVal = distance_res / max_length_cs;
                 if (transVal < dLast)
@@ -764,12 +764,12 @@ namespace GridTestWPF
                     // The line-number column is as wide as the wider of the header text and the
                     // largest line number, plus 10 pixels of padding. For example, with 1234
                     // lines, "1234" is measured against "行番号".
-                    e.Column.Width = (double)Math.Max((int)(MeasureString("行番号", dataGrid.FontSize, "Meiryo").Width), (int)(MeasureString(lineCount.ToString(), dataGrid.FontSize, "Meiryo").Width)) + 10;
+                    e.Column.Width = Math.Max((int)(MeasureString("行番号", dataGrid.FontSize, "Meiryo").Width), (int)(MeasureString(lineCount.ToString(), dataGrid.FontSize, "Meiryo").Width)) + 10;
                     break;
                 case "input":
                     e.Column.Header = "入力文字列";
                     e.Column.DisplayIndex = 1;
-                    e.Column.Width = (double)150;
+                    e.Column.Width = 150;
                     break;
                 case "date":
                     e.Column.Header = "日時";
@@ -778,70 +778,70 @@ namespace GridTestWPF
                     // reads columnsWidth[0], matching labels[0] = "t". The DisplayIndex values
                     // here and the order of labels must stay aligned, or widths land on the wrong
                     // column.
-                    e.Column.Width = (double)columnsWidth[e.Column.DisplayIndex - 2];
+                    e.Column.Width = columnsWidth[e.Column.DisplayIndex - 2];
                     cssColumnHeader.Setters.Add(new Setter(System.Windows.Controls.Control.BackgroundProperty, new SolidColorBrush(System.Windows.Media.Colors.Beige)));
                     e.Column.HeaderStyle = cssColumnHeader;
                     break;
                 case "hospital":
                     e.Column.Header = "医院";
                     e.Column.DisplayIndex = 3;
-                    e.Column.Width = (double)columnsWidth[e.Column.DisplayIndex - 2];
+                    e.Column.Width = columnsWidth[e.Column.DisplayIndex - 2];
                     cssColumnHeader.Setters.Add(new Setter(System.Windows.Controls.Control.BackgroundProperty, new SolidColorBrush(System.Windows.Media.Colors.MistyRose)));
                     e.Column.HeaderStyle = cssColumnHeader;
                     break;
                 case "symp":
                     e.Column.Header = "症状";
                     e.Column.DisplayIndex = 4;
-                    e.Column.Width = (double)columnsWidth[e.Column.DisplayIndex - 2];
+                    e.Column.Width = columnsWidth[e.Column.DisplayIndex - 2];
                     cssColumnHeader.Setters.Add(new Setter(System.Windows.Controls.Control.BackgroundProperty, new SolidColorBrush(System.Windows.Media.Colors.LightSkyBlue)));
                     e.Column.HeaderStyle = cssColumnHeader;
                     break;
                 case "simSymp":
                     e.Column.Header = "類似表現";
                     e.Column.DisplayIndex = 5;
-                    e.Column.Width = (double)columnsWidth[e.Column.DisplayIndex - 2];
+                    e.Column.Width = columnsWidth[e.Column.DisplayIndex - 2];
                     cssColumnHeader.Setters.Add(new Setter(System.Windows.Controls.Control.BackgroundProperty, new SolidColorBrush(System.Windows.Media.Colors.LightSkyBlue)));
                     e.Column.HeaderStyle = cssColumnHeader;
                     break;
                 case "meddra":
                     e.Column.Header = "MedDRA";
                     e.Column.DisplayIndex = 6;
-                    e.Column.Width = (double)columnsWidth[e.Column.DisplayIndex - 2];
+                    e.Column.Width = columnsWidth[e.Column.DisplayIndex - 2];
                     cssColumnHeader.Setters.Add(new Setter(System.Windows.Controls.Control.BackgroundProperty, new SolidColorBrush(System.Windows.Media.Colors.LightSkyBlue)));
                     e.Column.HeaderStyle = cssColumnHeader;
                     break;
                 case "icd":
                     e.Column.Header = "ICDコード";
                     e.Column.DisplayIndex = 7;
-                    e.Column.Width = (double)columnsWidth[e.Column.DisplayIndex - 2];
+                    e.Column.Width = columnsWidth[e.Column.DisplayIndex - 2];
                     cssColumnHeader.Setters.Add(new Setter(System.Windows.Controls.Control.BackgroundProperty, new SolidColorBrush(System.Windows.Media.Colors.LightSkyBlue)));
                     e.Column.HeaderStyle = cssColumnHeader;
                     break;
                 case "icpc":
                     e.Column.Header = "ICPCコード";
                     e.Column.DisplayIndex = 8;
-                    e.Column.Width = (double)columnsWidth[e.Column.DisplayIndex - 2];
+                    e.Column.Width = columnsWidth[e.Column.DisplayIndex - 2];
                     cssColumnHeader.Setters.Add(new Setter(System.Windows.Controls.Control.BackgroundProperty, new SolidColorBrush(System.Windows.Media.Colors.LightSkyBlue)));
                     e.Column.HeaderStyle = cssColumnHeader;
                     break;
                 case "med":
                     e.Column.Header = "投薬";
                     e.Column.DisplayIndex = 9;
-                    e.Column.Width = (double)columnsWidth[e.Column.DisplayIndex - 2];
+                    e.Column.Width = columnsWidth[e.Column.DisplayIndex - 2];
                     cssColumnHeader.Setters.Add(new Setter(System.Windows.Controls.Control.BackgroundProperty, new SolidColorBrush(System.Windows.Media.Colors.PaleGreen)));
                     e.Column.HeaderStyle = cssColumnHeader;
                     break;
                 case "medExp":
                     e.Column.Header = "薬品該当表現";
                     e.Column.DisplayIndex = 10;
-                    e.Column.Width = (double)columnsWidth[e.Column.DisplayIndex - 2];
+                    e.Column.Width = columnsWidth[e.Column.DisplayIndex - 2];
                     cssColumnHeader.Setters.Add(new Setter(System.Windows.Controls.Control.BackgroundProperty, new SolidColorBrush(System.Windows.Media.Colors.PaleGreen)));
                     e.Column.HeaderStyle = cssColumnHeader;
                     break;
                 case "medGen":
                     e.Column.Header = "薬品一般名";
                     e.Column.DisplayIndex = 11;
-                    e.Column.Width = (double)columnsWidth[e.Column.DisplayIndex - 2];
+                    e.Column.Width = columnsWidth[e.Column.DisplayIndex - 2];
                     cssColumnHeader.Setters.Add(new Setter(System.Windows.Controls.Control.BackgroundProperty, new SolidColorBrush(System.Windows.Media.Colors.PaleGreen)));
                     e.Column.HeaderStyle = cssColumnHeader;
                     break;
@@ -916,7 +916,7 @@ namespace GridTestWPF
                 // UI values are read here on the UI thread and passed in, because the worker
                 // cannot reach WPF controls. Each click creates a new worker, and
                 // button_processCancel_Click only cancels the latest one.
-                bgWorker.RunWorkerAsync(new object[] { radio_corpusP.IsChecked.Value, textBox1.Text, (double)dataGrid.FontSize });
+                bgWorker.RunWorkerAsync(new object[] { radio_corpusP.IsChecked.Value, textBox1.Text, dataGrid.FontSize });
             }
             catch (Exception ex)
             {
