@@ -21,9 +21,8 @@ namespace GridTestWPF
 			}
 			List<string> data=new List<string>();
 			// UTF-8で、BOM無し
-			Encoding enc = Encoding.GetEncoding("UTF-8");
 			// StreamReader still detects and skips a BOM if one is present.
-			enc = new UTF8Encoding(false);
+			Encoding enc = new UTF8Encoding(false);
 			using (StreamReader sr = new StreamReader(file_name,enc)){
 				string s;
 				while( (s= sr.ReadLine()) != null){
@@ -53,8 +52,7 @@ namespace GridTestWPF
 			Assembly asm = Assembly.GetExecutingAssembly();
 			List<string> data=new List<string>();
 			// UTF-8で、BOM無し
-			Encoding enc = Encoding.GetEncoding("UTF-8");
-			enc = new UTF8Encoding(false);
+			Encoding enc = new UTF8Encoding(false);
 			// 自身のプロジェクトのリソースから辞書データを読み込む
 			using (StreamReader sr = new StreamReader(asm.GetManifestResourceStream("GridTestWPF." + file_name),enc)){
 				string s;
@@ -88,8 +86,7 @@ namespace GridTestWPF
 		}else{
 			try{
 				// UTF-8で、BOM無し
-				Encoding enc = Encoding.GetEncoding("UTF-8");
-				enc = new UTF8Encoding(false);
+				Encoding enc = new UTF8Encoding(false);
 				using (StreamWriter sw = new StreamWriter(file_name,mode,enc)){
 					sw.WriteLine(data);
 					sw.Close();

@@ -230,8 +230,7 @@ namespace GridTestWPF
                     resStream = myAssembly.GetManifestResourceStream("GridTestWPF." + filename);
                 }
 
-                System.Text.Encoding enc = System.Text.Encoding.GetEncoding("UTF-8");
-                enc = new System.Text.UTF8Encoding(false);//BOM抜き
+                System.Text.Encoding enc = new System.Text.UTF8Encoding(false);//BOM抜き
 
                 using (System.IO.StreamReader sr = new System.IO.StreamReader(resStream, enc))
                 {
